@@ -20,8 +20,8 @@ namespace Fraps_helper
             }
             catch { }
             // The file must exist before File.Copy, otherwise the copy throws on the first run.
-            if (!File.Exists(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Dictionary"))) File.Create(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Dictionary")).Dispose();
-            File.Copy(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Dictionary"), bakFile);
+            if (!File.Exists(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "dictionary"))) File.Create(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "dictionary")).Dispose();
+            File.Copy(Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "dictionary"), bakFile);
             read_dict();
 
             bool exit_status = false;
