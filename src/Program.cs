@@ -227,8 +227,7 @@ namespace Fraps_helper
             }
             String location = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             // The file is truncated and then rebuilt one entry at a time through add_to_dict,
-            // which only checks for duplicates against the in-memory dictionary, here reset to
-            // empty.
+            // which checks each entry for duplicates against those already written back.
             FileStream fs = new FileStream(Path.Combine(location, "dictionary"), FileMode.Truncate);
             StreamWriter sw = new StreamWriter(fs);
             sw.Flush();
@@ -289,6 +288,7 @@ namespace Fraps_helper
             // A key equal to its own title (ignoring case) is rejected, as are duplicates below;
             // the caller reports any thrown exception as an invalid or existing entry.
             if (key.ToLower() == value.ToLower()) throw new Exception();
+            read_dict();
             List<String> keys = dictionary.Keys.ToList();
             List<String> values = dictionary.Values.ToList();
             for (int i = 0; i < keys.Count; i++)
