@@ -315,6 +315,7 @@ namespace Fraps_helper
                 catch
                 {
                     Console.WriteLine("Cannot access the dictionary. Make sure that its not being used by other programs.");
+                    throw;
                 }
             }
             else
@@ -436,6 +437,7 @@ namespace Fraps_helper
                     val = sr.ReadLine();
                 }
             }
+            fs.Dispose();
             foreach (String line in original)
             {
                 char[] splitter = { '=' };
@@ -444,7 +446,6 @@ namespace Fraps_helper
                 String[] splitted = line.Split(splitter, 3);
                 dictionary.Add(splitted[0], splitted[1]);
             }
-            fs.Dispose();
         }
         private static void move_all_apps(List<String> apps)
         {
