@@ -29,9 +29,9 @@ namespace Fraps_helper
             while (!exit_status)
             {
                 Console.Write("\n\nFraps helper commands\\");
-                String n = Console.ReadLine();
+                String command = Console.ReadLine();
                 // Several aliases map to each command; the help text below lists them all.
-                switch (n.ToLower())
+                switch (command.ToLower())
                 {
                     case "exit":
                         exit_status = true;
@@ -331,16 +331,16 @@ namespace Fraps_helper
             }
             foreach (String dir in dirs)
             {
-                String dy = dir;
+                String title;
                 try
                 {
                     // Throws KeyNotFoundException for folders with no key, which the empty catch
                     // turns into a skip, so only keyed folders are renamed.
-                    dy = Hash[Path.GetFileName(dir).ToUpper()];
+                    title = Hash[Path.GetFileName(dir).ToUpper()];
                     // The title is looked up by index in the upper-cased copy and then read from
                     // the original values, so the folder keeps the title's original casing.
                     move_dir(dir, Path.Combine(Path.GetDirectoryName(dir), dictionary.Values.ToList()[
-                        Hash.Values.ToList().IndexOf(dy)]));
+                        Hash.Values.ToList().IndexOf(title)]));
                 }
                 catch
                 {
@@ -449,10 +449,10 @@ namespace Fraps_helper
         }
         private static void move_all_apps(List<String> apps)
         {
-            foreach (String appp in apps)
-                if (is_not_excluded(appp))
+            foreach (String app in apps)
+                if (is_not_excluded(app))
                 {
-                    move_app(appp);
+                    move_app(app);
                 }
         }
         private static void move_app(String app)
@@ -460,40 +460,40 @@ namespace Fraps_helper
             String path = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             String[] files = Directory.GetFileSystemEntries(path);
             List<String> apps = new List<String>();
-            foreach (String apth in files)
+            foreach (String file in files)
             {
                 // Only plain files are grouped; the path goes through translate first, which only
                 // changes one fixed name.
-                if (!isDir(translate(apth)))
-                    if (partialfile(Path.GetFileName(apth)).ToUpper() == app.ToUpper())
+                if (!isDir(translate(file)))
+                    if (partialfile(Path.GetFileName(file)).ToUpper() == app.ToUpper())
                     {
                         // Contains rather than equality, so any extension that includes one of
                         // these strings also matches.
-                        if (Path.GetExtension(apth).ToUpper().Contains("JPG")
-                             || Path.GetExtension(apth).ToUpper().Contains("BMP")
-                             || Path.GetExtension(apth).ToUpper().Contains("PNG"))
+                        if (Path.GetExtension(file).ToUpper().Contains("JPG")
+                             || Path.GetExtension(file).ToUpper().Contains("BMP")
+                             || Path.GetExtension(file).ToUpper().Contains("PNG"))
                         {
                             try
                             {
                                 // Directory.Move also moves single files; the target Photos folder
                                 // must already exist from createDirs.
-                                Directory.Move(apth, Path.Combine(Path.Combine(Path.Combine(path, app), "Photos"), Path.GetFileName(apth)));
-                                Console.WriteLine("[{0}] moved.", apth);
+                                Directory.Move(file, Path.Combine(Path.Combine(Path.Combine(path, app), "Photos"), Path.GetFileName(file)));
+                                Console.WriteLine("[{0}] moved.", file);
                             }
-                            catch { Console.WriteLine("[{0}] not moved or already exists", apth); }
+                            catch { Console.WriteLine("[{0}] not moved or already exists", file); }
                         }
                         else if
-                            (Path.GetExtension(apth).ToUpper().Contains("MP4")
-                             || Path.GetExtension(apth).ToUpper().Contains("WMV")
-                             || Path.GetExtension(apth).ToUpper().Contains("FLV")
-                             || Path.GetExtension(apth).ToUpper().Contains("AVI"))
+                            (Path.GetExtension(file).ToUpper().Contains("MP4")
+                             || Path.GetExtension(file).ToUpper().Contains("WMV")
+                             || Path.GetExtension(file).ToUpper().Contains("FLV")
+                             || Path.GetExtension(file).ToUpper().Contains("AVI"))
                         {
                             try
                             {
-                                Directory.Move(apth, Path.Combine(Path.Combine(Path.Combine(path, app), "Videos"), Path.GetFileName(apth)));
-                                Console.WriteLine("[{0}] moved.", apth);
+                                Directory.Move(file, Path.Combine(Path.Combine(Path.Combine(path, app), "Videos"), Path.GetFileName(file)));
+                                Console.WriteLine("[{0}] moved.", file);
                             }
-                            catch { Console.WriteLine("[{0}] not moved or already exists", apth); }
+                            catch { Console.WriteLine("[{0}] not moved or already exists", file); }
                         }
                     }
             }
@@ -580,8 +580,8 @@ namespace Fraps_helper
         /// </summary>
         private static String partialfile(String file)
         {
-            char[] dot = { ' ', '.' };
-            String[] parts = file.Split(dot, 2);
+            char[] separators = { ' ', '.' };
+            String[] parts = file.Split(separators, 2);
             return parts[0];
         }
         private static Boolean is_not_excluded(String app)
