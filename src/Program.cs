@@ -459,7 +459,6 @@ namespace Fraps_helper
         {
             String path = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             String[] files = Directory.GetFileSystemEntries(path);
-            List<String> apps = new List<String>();
             foreach (String file in files)
             {
                 // Only plain files are grouped; the path goes through translate first, which only
@@ -500,7 +499,6 @@ namespace Fraps_helper
         }
         private static bool isDir(string path)
         {
-            bool isFile = false;
             bool isDir = false;
 
             // try get directories
@@ -508,14 +506,12 @@ namespace Fraps_helper
             {
                 // Directory.GetDirectories throws IOException when the path is a file, which marks
                 // the path as not a folder.
-                string[] directories = Directory.GetDirectories(path);
+                Directory.GetDirectories(path);
                 isDir = true;
-                isFile = false;
             }
             catch (IOException)
             {
                 isDir = false;
-                isFile = true;
             }
             return isDir;
         }
